@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class buttonAndroid : MonoBehaviour
+{
+	public GameObject popquit;
+	private bool isMenuTouch;
+	public buttonAndroid()
+	{
+	}
+	
+	public virtual void Start()
+	{
+	}
+	
+	public virtual void Update()
+	{
+		// Escape, which is Android back, opens the quit prompt. Menu only toggles isMenuTouch.
+		if (Input.GetKeyDown(KeyCode.Escape))
+			this.displayPopup();
+		else if (Input.GetKey(KeyCode.Menu))
+		{
+			if (!this.isMenuTouch)
+			{
+				this.isMenuTouch = true;
+			}
+			else
+			{
+				if (!this.isMenuTouch)
+					return;
+				this.isMenuTouch = false;
+			}
+		}
+	}
+	
+	/// <summary>
+	/// When isMenuTouch is set, returning from pause just clears it. Otherwise going to background
+	/// pauses the hero, if it exists.
+	/// </summary>
+	public virtual void OnApplicationPause(bool b)
+	{
+		if (this.isMenuTouch)
+		{
+			if (b)
+				return;
+			this.isMenuTouch = false;
+		}
+		else
+		{
+			if (!b)
+				return;
+			GameObject gameObject = GameObject.Find("heros");
+			if (!gameObject)
+				return;
+			gameObject.SendMessage("putPause");
+		}
+	}
+	
+	public virtual void displayPopup()
+	{
+		GameObject gameObject1 = GameObject.Find("heros");
+		if (gameObject1)
+			gameObject1.SendMessage("pauseExterne", true);
+		// Camera scripts are switched off only when a play zone is present.
+		GameObject gameObject2 = GameObject.Find("zone_play");
+		if (gameObject2)
+			Camera.main.SendMessage("switchScripts", false);
+		// Looked up by name so repeated back presses never create a second popup.
+		GameObject gameObject3 = GameObject.Find("popupQuit");
+		if (!gameObject3)
+		{
+			// (0.5, 0.5) centres the popup in viewport coordinates. text_titre must exist once it
+			// is spawned.
+			gameObject3 = (GameObject) UnityEngine.Object.Instantiate(this.popquit, new Vector3(0.5f, 0.5f, 1f), Quaternion.identity);
+			gameObject3.name = "popupQuit";
+			GameObject gameObject4 = GameObject.Find("text_titre");
+			gameObject4.guiText.text = "Veux tu vraiment\nquitter le jeu ?";
+		}
+	}
+	
+	public virtual void Main()
+	{
+	}
+}
