@@ -10,8 +10,8 @@ public class scriptMusic : MonoBehaviour
 
     public virtual void Start()
     {
-        // Any nonzero value mutes; a missing key reads as 0, so music plays by default.
-        int actif = PlayerPrefs.GetInt("musicMute") ;
+        // switchSound stores "0" for off, which mutes; a missing key reads as "", so music plays by default.
+        int actif = PlayerPrefs.GetString("actif_music") == "0" ? 1 : 0 ;
         if (actif == 0)
         {
 			gameObject.audio.mute = false;

@@ -45,7 +45,7 @@ public class tuto : MonoBehaviour
 		//pas a la fin du tuto
 		if(tutoState <= imgTotal.Length-1){
 			//borne min
-			if(tutoState<0){
+			if(tutoState<=0){
 				btPrev.gameObject.SetActive(false);
 				tutoState = 0;
 			}else{
