@@ -159,6 +159,7 @@ public static class Scenes
 		robot.AddComponent<collisionRobot>();
 		Make("obstacle", 3, 0).AddComponent<Collider>();
 		Make("explosion", 10, 5).AddComponent<deplace_explode>();
+		Music("music2");
 		Toggles(Engine.Prefab(Music("music")));
 	}
 }
@@ -172,7 +173,16 @@ public static class Program
 		Scenes.Title();
 		Engine.Step();
 		for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
-			Run(line);
+		{
+			try
+			{
+				Run(line);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("? " + e.Message);
+			}
+		}
 	}
 
 	static void Press(KeyCode key)
@@ -225,7 +235,7 @@ public static class Program
 				if (g == null)
 					Console.WriteLine(w[1] + ": none");
 				else
-					Console.WriteLine($"{g.name}: active {g.activeSelf}, position {g.transform.position}, scale {g.transform.localScale}, texture {g.guiTexture?.texture?.name ?? "-"}, alpha {g.guiTexture?.color.a ?? g.guiText?.color.a}, text {g.guiText?.text?.Replace("\n", "\\n") ?? "-"}");
+					Console.WriteLine($"{g.name}: active {g.activeSelf}, position {g.transform.position}, scale {g.transform.localScale}, texture {g.guiTexture?.texture?.name ?? "-"}, alpha {g.guiTexture?.color.a ?? g.guiText?.color.a ?? (object)"-"}, text {g.guiText?.text?.Replace("\n", "\\n") ?? "-"}, mute {g.audio?.mute.ToString() ?? "-"}");
 				break;
 			case "pref" when w.Length > 2:
 				if (int.TryParse(w[2], out var n))

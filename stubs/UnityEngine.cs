@@ -16,7 +16,8 @@ namespace UnityEngine
 		public virtual string name { get => ownName; set => ownName = value; }
 		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
-		// Clones the whole hierarchy; public fields that point inside it are pointed at the clones.
+		// Clones the whole hierarchy. The components' public fields, those that Unity serializes, are
+		// copied, and those that point inside the hierarchy point at the clones.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			var map = new Dictionary<object, object>();

@@ -67,6 +67,7 @@ public class LevelTests : GameTest
 		Assert.True(hero.audio.mute);
 		Assert.True(hero.sfx.mute);
 		Assert.Null(Find("music"));
+		Assert.Null(Find("music2"));
 		hero.invincible = true;
 		Run("click zone_music");
 		Assert.False(hero.audio.mute);
@@ -92,6 +93,7 @@ public class LevelTests : GameTest
 		PlayerPrefs.SetString("actif_music", stored);
 		Level();
 		Assert.Equal(muted, Find("music").audio.mute);
+		Assert.Equal(muted, Find("music2").audio.mute);
 	}
 
 	[Fact]
