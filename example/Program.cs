@@ -30,7 +30,7 @@ public static class Scenes
 		return g;
 	}
 
-	static GameObject Camera(bool overlay)
+	static void Camera(bool overlay)
 	{
 		var cam = new GameObject("Main Camera");
 		cam.AddComponent<UnityEngine.Camera>();
@@ -38,7 +38,6 @@ public static class Scenes
 		cam.AddComponent<switchScriptsCamera>();
 		if (overlay)
 			cam.AddComponent<MovieClipOverlayCameraBehaviour>();
-		return cam;
 	}
 
 	static void Toggles(GameObject musicPrefab)
