@@ -19,7 +19,7 @@ public class buttonAndroid : MonoBehaviour
 		// Escape, which is Android back, opens the quit prompt. Menu only toggles isMenuTouch.
 		if (Input.GetKeyDown(KeyCode.Escape))
 			this.displayPopup();
-		else if (Input.GetKey(KeyCode.Menu))
+		else if (Input.GetKeyDown(KeyCode.Menu))
 		{
 			if (!this.isMenuTouch)
 			{

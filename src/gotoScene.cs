@@ -50,8 +50,8 @@ public class gotoScene : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		// canClic is cleared by goTo and never set again here, so after one press this button
-		// ignores further clicks.
+		// canClic is cleared by goTo; only the scores popup's close button sets it again, on the
+		// scores button.
 		if (!canClic) {
 			return;
 		}
@@ -124,7 +124,7 @@ public class gotoScene : MonoBehaviour {
 		GameObject cam;
 		cam = GameObject.Find("Main Camera") ;
 		// Assumes an object named Main Camera exists and something on it handles switchScripts.
-		cam.SendMessage("switchScripts", false) ;
+		cam.SendMessage("switchScripts", sceneToLoad == "close") ;
 		GameObject sc = null;
 		if (sceneToLoad == "scores") 
 		{
@@ -138,6 +138,7 @@ public class gotoScene : MonoBehaviour {
 			{
 				sc = GameObject.Find("scores") ;
 				Destroy(sc) ;
+				(btScore.GetComponent("gotoScene") as gotoScene).canClic = true ;
 			}else {
 				stopLoop = true;
 				GameObject wp;

@@ -57,7 +57,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void ScoresOpensAPopupThatItsCloseButtonRemoves()
+	public void ScoresOpensAPopupThatItsCloseButtonRemovesAndItOpensAgain()
 	{
 		PlayerPrefs.SetInt("tuto", 1);
 		Start();
@@ -66,6 +66,10 @@ public class TitleTests : GameTest
 		Run("click btClose");
 		Assert.Null(Find("scores"));
 		Assert.Single(FacebookManager.sessionOpenedEvent.GetInvocationList());
+		Run("click btScore");
+		Assert.NotNull(Find("scores"));
+		Run("click btClose", "key Escape");
+		Assert.NotNull(Find("popupQuit"));
 	}
 
 	[Fact]
