@@ -9,9 +9,6 @@ public class animReacteur : MonoBehaviour
 	private uint frame;
 	private float scalex;
 	private float scaley;
-	public animReacteur()
-	{
-	}
 	
 	public virtual void Start()
 	{
@@ -42,9 +39,5 @@ public class animReacteur : MonoBehaviour
 			this.transform.localScale = new Vector3(this.scalex, this.transform.localScale.y, this.transform.localScale.z);
 			this.transform.localScale = new Vector3(this.transform.localScale.x, this.scaley, this.transform.localScale.z);
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

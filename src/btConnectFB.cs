@@ -8,9 +8,6 @@ public class btConnectFB : MonoBehaviour
 	public Texture btOff;
 	private GameObject theFacebookManager;
 	private FacebookAndroid FacebookAccess;
-	public btConnectFB()
-	{
-	}
 	
 	public virtual void Start()
 	{
@@ -62,9 +59,5 @@ public class btConnectFB : MonoBehaviour
 		if (!this.theFacebookManager)
 			this.theFacebookManager = GameObject.Find("facebook_manager");
 		this.theFacebookManager.SendMessage("AttemptLogin");
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

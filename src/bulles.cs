@@ -6,9 +6,6 @@ public class bulles : MonoBehaviour
 {
 	public ParticleSystem wind;
 	public ParticleSystem.Particle[] array;
-	public bulles()
-	{
-	}
 	
 	/// <summary>
 	/// Replaces the x velocity of every live particle with value1 and keeps y and z.
@@ -26,9 +23,5 @@ public class bulles : MonoBehaviour
 			this.array[index].velocity = new Vector3(value1, this.array[index].velocity.y, this.array[index].velocity.z);
 		}
 		this.wind.SetParticles(this.array, maxParticles);
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

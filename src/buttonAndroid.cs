@@ -6,9 +6,6 @@ public class buttonAndroid : MonoBehaviour
 {
 	public GameObject popquit;
 	private bool isMenuTouch;
-	public buttonAndroid()
-	{
-	}
 	
 	public virtual void Start()
 	{
@@ -77,9 +74,5 @@ public class buttonAndroid : MonoBehaviour
 			GameObject gameObject4 = GameObject.Find("text_titre");
 			gameObject4.guiText.text = "Veux tu vraiment\nquitter le jeu ?";
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

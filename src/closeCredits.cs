@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class closeCredits : MonoBehaviour
 {
-	public closeCredits()
-	{
-	}
-	
 	public virtual void Start()
 	{
 		GameObject gameObject = GameObject.Find("msg1");
@@ -24,9 +20,5 @@ public class closeCredits : MonoBehaviour
 			// Destroys the grandparent, which is the whole credits screen, not only this button.
 			UnityEngine.Object.Destroy(this.gameObject.transform.parent.gameObject.transform.parent.gameObject);
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -4,19 +4,11 @@ using UnityEngine;
 [Serializable]
 public class collisionRobot : MonoBehaviour
 {
-	public collisionRobot()
-	{
-	}
-	
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		// Every trigger entry is forwarded to heros along with the collider, with no filtering
 		// here.
 		GameObject gameObject = GameObject.Find("heros");
 		gameObject.SendMessage("robotCollision", other);
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class deplace_explode : MonoBehaviour
 {
-	public deplace_explode()
-	{
-	}
-	
 	public virtual void Update()
 	{
 		GameObject gameObject = GameObject.Find("heros");
@@ -18,9 +14,5 @@ public class deplace_explode : MonoBehaviour
 		float num = 60f / (1f / Time.deltaTime);
 		this.transform.position = new Vector3(this.transform.position.x - num * (force.x / 100f), this.transform.position.y, this.transform.position.z);
 		this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y - num * (force.y / 200f), this.transform.position.z);
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -118,8 +118,4 @@ public class facebook_manager : MonoBehaviour
 		dictionary["name"] = "Speed Robot";
 		FacebookAndroid.showDialog("stream.publish", dictionary);
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

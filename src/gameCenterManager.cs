@@ -69,8 +69,4 @@ public class gameCenterManager : MonoBehaviour
 				Debug.Log("Failed to report achievement");
 		});
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

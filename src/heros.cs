@@ -9,9 +9,6 @@ public class heros : MonoBehaviour
 	public bool invincible;
 	// Plays the sound effects; the hero's own AudioSource plays its invincibility tune.
 	public AudioSource sfx;
-	public heros()
-	{
-	}
 	
 	public virtual void putPause()
 	{

@@ -4,10 +4,6 @@ using System;
 [Serializable]
 public class popupQuit : MonoBehaviour
 {
-    public popupQuit()
-    {
-    }
-
     public virtual void Start()
     {
     }
@@ -40,10 +36,6 @@ public class popupQuit : MonoBehaviour
 			}
 			
 		}
-    }
-
-    public virtual void Main()
-    {
     }
 
 }

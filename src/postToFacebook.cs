@@ -10,9 +10,6 @@ public class postToFacebook : MonoBehaviour
     private UnityEngine.GameObject  theFacebookManager;
     private FacebookAndroid FacebookAccess;
 
-    public postToFacebook()
-    {
-    }
 
     public virtual void Start()
     {
@@ -51,10 +48,6 @@ public class postToFacebook : MonoBehaviour
             		}
         	}
         }
-    }
-
-    public virtual void Main()
-    {
     }
 
 }

@@ -4,10 +4,6 @@ using System;
 [Serializable]
 public class scriptMusic : MonoBehaviour
 {
-    public scriptMusic()
-    {
-    }
-
     public virtual void Start()
     {
         // switchSound stores "0" for off, which mutes; a missing key reads as "", so music plays by default.
@@ -22,10 +18,6 @@ public class scriptMusic : MonoBehaviour
 
         // Kept alive across scene loads so the music does not restart.
         DontDestroyOnLoad(gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 
 }

@@ -9,9 +9,6 @@ using pumpkin.display;
 public class simpleButton : UnityEngine.MonoBehaviour
 {
 	public Stage stage;
-	public simpleButton()
-	{
-	}
 	
 	public virtual void Start()
 	{

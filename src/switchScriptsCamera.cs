@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class switchScriptsCamera : MonoBehaviour
 {
-	public switchScriptsCamera()
-	{
-	}
-	
 	/// <summary>
 	/// Receives "switchScripts" on the camera: false disables and true enables every other script
 	/// on the camera's object.

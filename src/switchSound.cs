@@ -124,8 +124,4 @@ public class switchSound : MonoBehaviour
 		
     }
 
-    public virtual void Main()
-    {
-    }
-
 }

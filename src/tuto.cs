@@ -13,9 +13,6 @@ public class tuto : MonoBehaviour
 	int tutoState;
 	int tutoMode = 1;
 
-    public tuto()
-    {
-    }
 
     public virtual void Start()
     {		
@@ -131,10 +128,6 @@ public class tuto : MonoBehaviour
 			camera.SendMessage("switchScripts",true) ;
 			Destroy(this.gameObject);
 		}
-    }
-
-    public virtual void Main()
-    {
     }
 
 }
