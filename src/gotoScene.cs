@@ -25,16 +25,12 @@ public class gotoScene : MonoBehaviour {
 	public GameObject chargement;
 
 	public virtual void Start () {
-		float _screenWidth = Screen.width;
+		// Only an exact 2048-pixel width gets the smaller background and the lower scroll
+		// target; any other width keeps pyBKG at 20.
+		if (Screen.width == 2048) 
 		{
-			// Only an exact 2048-pixel width gets the smaller background and the lower scroll
-			// target; any other width keeps pyBKG at 20.
-			if (_screenWidth == 2048) 
-			{
-				pyBKG = 19;
-				Vector3 _scaleTransform = new Vector3( (bkg.transform.localScale.x/1.2f) , (bkg.transform.localScale.y/1.2f) , 1 ) ;
-				bkg.transform.localScale = _scaleTransform ;
-			}
+			pyBKG = 19;
+			bkg.transform.localScale = new Vector3( (bkg.transform.localScale.x/1.2f) , (bkg.transform.localScale.y/1.2f) , 1 ) ;
 		}
 		Application.targetFrameRate = 60 ;
 		// Time 0 clears the mask at once so the title appears without a fade-in.
@@ -57,7 +53,7 @@ public class gotoScene : MonoBehaviour {
 		}
 		if (Input.GetMouseButtonDown(0)) 
 		{
-			if (((GUIElement) this.guiTexture).HitTest(Input.mousePosition)) 
+			if (this.guiTexture.HitTest(Input.mousePosition)) 
 			{
 				GameObject sc = GameObject.Find("score2") ;
 				// While an object named score2 exists, presses on this button are ignored.
@@ -84,22 +80,10 @@ public class gotoScene : MonoBehaviour {
 		// Abs keeps the size unchanged.
 		if (!(robot.transform.position.x <= wp.transform.position.x)) 
 		{
-			float _scaleX0 ;
-			float _scaleX ;
-			_scaleX0 = (_scaleX = -Mathf.Abs(robot.transform.localScale.x)) ;
-			Vector3 _scaleTransform ;
-			_scaleTransform = (_scaleTransform = robot.transform.localScale) ;
-			_scaleTransform.x = _scaleX ;
-			robot.transform.localScale = _scaleTransform ;
+			robot.transform.localScale = new Vector3( -Mathf.Abs(robot.transform.localScale.x) , robot.transform.localScale.y , robot.transform.localScale.z ) ;
 		}else
 		{
-			float _scaleXa0 ;
-			float _scaleXa ;
-			_scaleXa0 = (_scaleXa = Mathf.Abs(robot.transform.localScale.x)) ;
-			Vector3 _scaleTransform ;
-			_scaleTransform = (_scaleTransform = robot.transform.localScale) ;
-			_scaleTransform.x = _scaleXa ;
-			robot.transform.localScale = _scaleTransform ;
+			robot.transform.localScale = new Vector3( Mathf.Abs(robot.transform.localScale.x) , robot.transform.localScale.y , robot.transform.localScale.z ) ;
 		}
 		// Waits as long as the 1.5 s move tween, so the next waypoint is chosen only once the
 		// robot arrives.
@@ -143,24 +127,9 @@ public class gotoScene : MonoBehaviour {
 				stopLoop = true;
 				GameObject wp;
 				wp = GameObject.Find("wpEnd") ;
-				float _scaleXa0 ;
-				float _scaleX ;
-				_scaleXa0 = (_scaleX = Mathf.Abs(robot.transform.localScale.x)) ;
-				Vector3 _scaleTransform ;
-				_scaleTransform = (_scaleTransform = robot.transform.localScale) ;
-				_scaleTransform.x = _scaleX ;
-				robot.transform.localScale = _scaleTransform ;
+				robot.transform.localScale = new Vector3( Mathf.Abs(robot.transform.localScale.x) , robot.transform.localScale.y , robot.transform.localScale.z ) ;
 				// Shrinks this button to 95% in x and y as press feedback.
-				float _scaleTransformX = (transform.localScale.x*0.95f) ;
-				Vector3 _scaleTransform0 ;
-				_scaleTransform0 = (_scaleTransform0 = transform.localScale) ;
-				_scaleTransform0.x = _scaleTransformX ;
-				transform.localScale = _scaleTransform0 ;
-				float _scaleTransformY = (transform.localScale.y*0.95f) ;
-				Vector3 _scaleTransform1 ;
-				_scaleTransform1 = (_scaleTransform1 = transform.localScale) ;
-				_scaleTransform1.y = _scaleTransformY ;
-				transform.localScale = _scaleTransform1 ;
+				transform.localScale = new Vector3( transform.localScale.x*0.95f , transform.localScale.y*0.95f , transform.localScale.z ) ;
 				iTween.MoveTo( robot,new Hashtable(){{"y",wp.transform.position.y},{"x",wp.transform.position.x},{"time",1.5f}, {"easetype","easeOutSine"} }) ;
 				iTween.RotateTo( robot,new Hashtable(){{"z",90},{"time",1.5f}, {"easetype","linear"} }) ;
 				iTween.MoveTo( titre.gameObject,new Hashtable(){{"y",titre.gameObject.transform.position.y+0.7f},{"time",0.6f}, {"easetype","easeInBack"} }) ;
@@ -185,16 +154,7 @@ public class gotoScene : MonoBehaviour {
 				// The original scale is saved so the 3x enlargement can shrink back to it below.
 				float scx = robot.transform.localScale.x ;
 				float scy = robot.transform.localScale.y ;
-				float _scaleTransformX0 = (robot.transform.localScale.x*3) ;
-				Vector3 _scaleTransform2 ;
-				_scaleTransform2 = (_scaleTransform2 = robot.transform.localScale) ;
-				_scaleTransform2.x = _scaleTransformX0 ;
-				robot.transform.localScale = _scaleTransform2 ;
-				float _scaleTransformY0 = (robot.transform.localScale.y*3) ;
-				Vector3 _scaleTransform3 ;
-				_scaleTransform3 = (_scaleTransform3 = robot.transform.localScale) ;
-				_scaleTransform3.y = _scaleTransformY0 ;
-				robot.transform.localScale = _scaleTransform3 ;
+				robot.transform.localScale = new Vector3( robot.transform.localScale.x*3 , robot.transform.localScale.y*3 , robot.transform.localScale.z ) ;
 				iTween.RotateTo( robot,new Hashtable(){{"z",-90},{"time",0.2f}, {"easetype","linear"} }) ;
 				iTween.MoveTo( robot,new Hashtable(){{"y",robot.transform.position.y-13}, {"time",1.4f}, {"easetype","linear"} }) ;
 				yield return new WaitForSeconds(0.8f);
