@@ -47,32 +47,32 @@ public class buttonAndroid : MonoBehaviour
 		{
 			if (!b)
 				return;
-			GameObject gameObject = GameObject.Find("heros");
-			if (!gameObject)
+			GameObject hero = GameObject.Find("heros");
+			if (!hero)
 				return;
-			gameObject.SendMessage("putPause");
+			hero.SendMessage("putPause");
 		}
 	}
 	
 	public virtual void displayPopup()
 	{
-		GameObject gameObject1 = GameObject.Find("heros");
-		if (gameObject1)
-			gameObject1.SendMessage("pauseExterne", true);
+		GameObject hero = GameObject.Find("heros");
+		if (hero)
+			hero.SendMessage("pauseExterne", true);
 		// Camera scripts are switched off only when a play zone is present.
-		GameObject gameObject2 = GameObject.Find("zone_play");
-		if (gameObject2)
+		GameObject zplay = GameObject.Find("zone_play");
+		if (zplay)
 			Camera.main.SendMessage("switchScripts", false);
 		// Looked up by name so repeated back presses never create a second popup.
-		GameObject gameObject3 = GameObject.Find("popupQuit");
-		if (!gameObject3)
+		GameObject popup = GameObject.Find("popupQuit");
+		if (!popup)
 		{
 			// (0.5, 0.5) centres the popup in viewport coordinates. text_titre must exist once it
 			// is spawned.
-			gameObject3 = (GameObject) UnityEngine.Object.Instantiate(this.popquit, new Vector3(0.5f, 0.5f, 1f), Quaternion.identity);
-			gameObject3.name = "popupQuit";
-			GameObject gameObject4 = GameObject.Find("text_titre");
-			gameObject4.guiText.text = "Veux tu vraiment\nquitter le jeu ?";
+			popup = (GameObject) UnityEngine.Object.Instantiate(this.popquit, new Vector3(0.5f, 0.5f, 1f), Quaternion.identity);
+			popup.name = "popupQuit";
+			GameObject textTitre = GameObject.Find("text_titre");
+			textTitre.guiText.text = "Veux tu vraiment\nquitter le jeu ?";
 		}
 	}
 }

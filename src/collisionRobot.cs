@@ -8,7 +8,7 @@ public class collisionRobot : MonoBehaviour
 	{
 		// Every trigger entry is forwarded to heros along with the collider, with no filtering
 		// here.
-		GameObject gameObject = GameObject.Find("heros");
-		gameObject.SendMessage("robotCollision", other);
+		GameObject hero = GameObject.Find("heros");
+		hero.SendMessage("robotCollision", other);
 	}
 }

@@ -6,8 +6,8 @@ public class deplace_explode : MonoBehaviour
 {
 	public virtual void Update()
 	{
-		GameObject gameObject = GameObject.Find("heros");
-		heros component = gameObject.GetComponent("heros") as heros;
+		GameObject hero = GameObject.Find("heros");
+		heros component = hero.GetComponent("heros") as heros;
 		Vector3 force = component.force;
 		// This equals 60 * deltaTime, so 1 at 60 fps and 2 at 30 fps. At 30 fps, force.x 50 moves
 		// the object 1 unit left per frame.

@@ -110,8 +110,8 @@ public class facebook_manager : MonoBehaviour
 			return;
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		// PlayerPrefs gives 0 if scoreTemp was never set.
-		int @int = PlayerPrefs.GetInt("scoreTemp");
-		dictionary["message"] = "J'ai réalisé un score de " + @int + " points sur Speed Robot. Venez tenter de me battre !";
+		int score = PlayerPrefs.GetInt("scoreTemp");
+		dictionary["message"] = "J'ai réalisé un score de " + score + " points sur Speed Robot. Venez tenter de me battre !";
 		dictionary["caption"] = dictionary["message"];
 		dictionary["link"] = "http://www.shop.example";
 		dictionary["picture"] = "http://www.studio.example/2013-06/speed-robot.png";
